@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using RockyOreMod;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>Loads the plug-in once per run, as the host does, and strikes as a player.</summary>
+    static class World
+    {
+        internal const string ConfigPath = "BepInEx/config/example.rockyoremode.cfg";
+        internal static readonly string LoadLog;
+        internal static readonly uint CoalChanceAtLoad;
+
+        static World()
+        {
+            Directory.CreateDirectory("BepInEx/config");
+            File.WriteAllText(ConfigPath, "[CoalDrop]\nChance = 42\n");
+            var log = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(log);
+            new GameObject("BepInEx_Manager").AddComponent<Mod>();
+            Console.SetOut(console);
+            LoadLog = log.ToString();
+            CoalChanceAtLoad = Mod.coalChance.Value;
+            foreach (string item in new[] { "TinOre", "CopperOre", "SilverOre", "Coal", "IronScrap", "Obsidian", "Flint" })
+                ObjectDB.instance.m_items.Add(new GameObject(item));
+        }
+
+        /// <summary>Every material enabled, always dropping one item; the three switches off.</summary>
+        internal static void Reset()
+        {
+            foreach (var enabled in new[] { Mod.copperDropEnabled, Mod.ironDropEnabled, Mod.tinDropEnabled, Mod.coalDropEnabled,
+                Mod.flintDropEnabled, Mod.silverDropEnabled, Mod.obsidianDropEnabled })
+                enabled.Value = true;
+            foreach (var chance in new[] { Mod.copperChance, Mod.ironChance, Mod.tinChance, Mod.coalChance,
+                Mod.flintChance, Mod.silverChance, Mod.obsidianChance })
+                chance.Value = 100;
+            foreach (var amount in new[] { Mod.copperMaxAmount, Mod.ironMaxAmount, Mod.tinMaxAmount, Mod.coalMaxAmount,
+                Mod.flintMaxAmount, Mod.silverMaxAmount, Mod.obsidianMaxAmount })
+                amount.Value = 1;
+            Mod.dropOneType.Value = Mod.dropFromTerrain.Value = Mod.dropEverywhere.Value = false;
+            UnityEngine.Object.Scene.Clear();
+            Player.s_players.Clear();
+        }
+
+        /// <summary>Puts one player in the biome, holding an item whose drop prefab has that name (null: bare hands).</summary>
+        internal static Player AddPlayer(Heightmap.Biome biome, string held)
+        {
+            var player = new Player
+            {
+                m_position = new Vector3(5, 0, 5),
+                m_biome = biome,
+                m_weapon = held == null ? null : new ItemDrop.ItemData { m_dropPrefab = new GameObject(held) },
+            };
+            Player.s_players.Add(player);
+            return player;
+        }
+
+        internal static HitData HitAt(Player player) => new HitData { m_point = player.m_position };
+
+        /// <summary>The names of what the scene holds, sorted.</summary>
+        internal static List<string> Dropped() => UnityEngine.Object.Scene.Select(o => o.name).OrderBy(n => n).ToList();
+    }
+}
