@@ -39,7 +39,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var copy = (T)original.MemberwiseClone();
-            if (copy is GameObject gameObject) gameObject.position = position;
             Scene.Add(copy);
             return copy;
         }
@@ -47,8 +46,6 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        public Vector3 position;
-
         public GameObject(string name) { this.name = name; }
 
         /// <summary>Creates the component and calls its Awake, as the engine does.</summary>

@@ -64,12 +64,10 @@ namespace Tests
         {
             World.Reset();
             Mod.dropEverywhere.Value = Mod.dropOneType.Value = true;
-            var order = new[] { Mod.silverDropEnabled, Mod.obsidianDropEnabled, Mod.ironDropEnabled, Mod.copperDropEnabled,
-                Mod.tinDropEnabled, Mod.flintDropEnabled, Mod.coalDropEnabled };
-            foreach ((var enabled, string material) in order.Zip(new[] { "SilverOre", "Obsidian", "IronScrap", "CopperOre", "TinOre", "Flint", "Coal" }))
+            foreach (var material in World.Materials)
             {
-                Assert.Equal(material, Strike(Heightmap.Biome.Meadows, "PickaxeIron"));
-                enabled.Value = false;
+                Assert.Equal(material.Name, Strike(Heightmap.Biome.Meadows, "PickaxeIron"));
+                material.Enabled.Value = false;
             }
         }
 
@@ -78,21 +76,17 @@ namespace Tests
         {
             World.Reset();
             Mod.dropEverywhere.Value = true;
-            var materials = new[] { ("Coal", Mod.coalDropEnabled, Mod.coalChance), ("CopperOre", Mod.copperDropEnabled, Mod.copperChance),
-                ("Flint", Mod.flintDropEnabled, Mod.flintChance), ("IronScrap", Mod.ironDropEnabled, Mod.ironChance),
-                ("Obsidian", Mod.obsidianDropEnabled, Mod.obsidianChance), ("SilverOre", Mod.silverDropEnabled, Mod.silverChance),
-                ("TinOre", Mod.tinDropEnabled, Mod.tinChance) };
-            foreach ((string material, var enabled, var chance) in materials)
+            foreach (var material in World.Materials)
             {
-                string others = string.Join(" ", Everything.Split(' ').Where(m => m != material));
-                enabled.Value = false;
+                string others = string.Join(" ", Everything.Split(' ').Where(name => name != material.Name));
+                material.Enabled.Value = false;
                 Assert.Equal(others, Strike(Heightmap.Biome.Meadows, "PickaxeIron"));
-                enabled.Value = true;
-                chance.Value = 0;
+                material.Enabled.Value = true;
+                material.Chance.Value = 0;
                 Assert.Equal(others, Strike(Heightmap.Biome.Meadows, "PickaxeIron"));
-                chance.Value = 100;
+                material.Chance.Value = 100;
             }
-            foreach (var (_, _, chance) in materials) chance.Value = 0;
+            foreach (var material in World.Materials) material.Chance.Value = 0;
             Assert.All(Enumerable.Range(0, 200), _ => Assert.Equal("", Strike(Heightmap.Biome.Meadows, "PickaxeIron")));
         }
 

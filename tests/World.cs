@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using BepInEx.Configuration;
 using RockyOreMod;
 using UnityEngine;
 using Xunit;
@@ -28,22 +29,30 @@ namespace Tests
             Console.SetOut(console);
             LoadLog = log.ToString();
             CoalChanceAtLoad = Mod.coalChance.Value;
-            foreach (string item in new[] { "TinOre", "CopperOre", "SilverOre", "Coal", "IronScrap", "Obsidian", "Flint" })
-                ObjectDB.instance.m_items.Add(new GameObject(item));
+            foreach (var material in Materials) ObjectDB.instance.m_items.Add(new GameObject(material.Name));
         }
+
+        /// <summary>Each material's prefab name and entries, in ProcessRock's order.</summary>
+        internal static (string Name, ConfigEntry<bool> Enabled, ConfigEntry<uint> Chance, ConfigEntry<uint> MaxAmount)[] Materials => new[]
+        {
+            ("SilverOre", Mod.silverDropEnabled, Mod.silverChance, Mod.silverMaxAmount),
+            ("Obsidian", Mod.obsidianDropEnabled, Mod.obsidianChance, Mod.obsidianMaxAmount),
+            ("IronScrap", Mod.ironDropEnabled, Mod.ironChance, Mod.ironMaxAmount),
+            ("CopperOre", Mod.copperDropEnabled, Mod.copperChance, Mod.copperMaxAmount),
+            ("TinOre", Mod.tinDropEnabled, Mod.tinChance, Mod.tinMaxAmount),
+            ("Flint", Mod.flintDropEnabled, Mod.flintChance, Mod.flintMaxAmount),
+            ("Coal", Mod.coalDropEnabled, Mod.coalChance, Mod.coalMaxAmount),
+        };
 
         /// <summary>Every material enabled, always dropping one item; the three switches off.</summary>
         internal static void Reset()
         {
-            foreach (var enabled in new[] { Mod.copperDropEnabled, Mod.ironDropEnabled, Mod.tinDropEnabled, Mod.coalDropEnabled,
-                Mod.flintDropEnabled, Mod.silverDropEnabled, Mod.obsidianDropEnabled })
-                enabled.Value = true;
-            foreach (var chance in new[] { Mod.copperChance, Mod.ironChance, Mod.tinChance, Mod.coalChance,
-                Mod.flintChance, Mod.silverChance, Mod.obsidianChance })
-                chance.Value = 100;
-            foreach (var amount in new[] { Mod.copperMaxAmount, Mod.ironMaxAmount, Mod.tinMaxAmount, Mod.coalMaxAmount,
-                Mod.flintMaxAmount, Mod.silverMaxAmount, Mod.obsidianMaxAmount })
-                amount.Value = 1;
+            foreach (var material in Materials)
+            {
+                material.Enabled.Value = true;
+                material.Chance.Value = 100;
+                material.MaxAmount.Value = 1;
+            }
             Mod.dropOneType.Value = Mod.dropFromTerrain.Value = Mod.dropEverywhere.Value = false;
             UnityEngine.Object.Scene.Clear();
             Player.s_players.Clear();
