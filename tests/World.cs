@@ -58,14 +58,14 @@ namespace Tests
             Player.s_players.Clear();
         }
 
-        /// <summary>Puts one player in the biome, holding an item whose drop prefab has that name (null: bare hands).</summary>
+        /// <summary>Puts one player in the biome, holding an item whose drop prefab has that name.</summary>
         internal static Player AddPlayer(Heightmap.Biome biome, string held)
         {
             var player = new Player
             {
                 m_position = new Vector3(5, 0, 5),
                 m_biome = biome,
-                m_weapon = held == null ? null : new ItemDrop.ItemData { m_dropPrefab = new GameObject(held) },
+                m_weapon = new ItemDrop.ItemData { m_dropPrefab = new GameObject(held) },
             };
             Player.s_players.Add(player);
             return player;
