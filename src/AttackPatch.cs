@@ -17,6 +17,7 @@ namespace RockyOreMod
                 // Uses the same nearest-player-within-10 rule as MineRock5Patch, so the weapon and
                 // biome come from that player.
                 Player player = Player.GetClosestPlayer(hitPoint, 10);
+                if (player == null) return;
 #pragma warning disable CS0618
                 var weapon = player.GetCurrentWeapon();
 #pragma warning restore CS0618

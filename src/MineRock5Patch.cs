@@ -7,11 +7,12 @@ namespace RockyOreMod
     {
         /// <summary>
         /// Runs after DamageArea. The nearest player within 10 units of the hit is treated as the
-        /// one mining, and their biome decides the home-region checks.
+        /// one mining, and their biome decides the home-region checks. With none, no ore is rolled.
         /// </summary>
         static void Postfix(ref HitData hit, bool __result)
         {
             Player player = Player.GetClosestPlayer(hit.m_point, 10);
+            if (player == null) return;
             Heightmap.Biome biome = player.GetCurrentBiome();
             Mod.logger.LogInfo($"biome : {biome}");
 

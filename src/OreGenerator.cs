@@ -88,9 +88,9 @@ namespace RockyOreMod
             switch (dropCode)
             {
                 case ItemNames.CopperOre:
-                case ItemNames.TinOre: return biome == Heightmap.Biome.Swamp;
+                case ItemNames.TinOre: return biome == Heightmap.Biome.BlackForest;
                 case ItemNames.Flint: return biome == Heightmap.Biome.Meadows;
-                case ItemNames.IronScrap: return biome == Heightmap.Biome.BlackForest;
+                case ItemNames.IronScrap: return biome == Heightmap.Biome.Swamp;
                 case ItemNames.Obsidian:
                 case ItemNames.SilverOre: return biome == Heightmap.Biome.Mountain;
             }

@@ -30,7 +30,7 @@ namespace Tests
         public void MiningARockDropsTheOresOfTheBiome()
         {
             World.Reset();
-            Assert.Equal("Coal CopperOre TinOre", Strike(Heightmap.Biome.Swamp, "PickaxeAntler"));
+            Assert.Equal("Coal CopperOre TinOre", Strike(Heightmap.Biome.BlackForest, "PickaxeAntler"));
         }
 
         [Fact]
@@ -45,8 +45,8 @@ namespace Tests
 
         [Theory]
         [InlineData(Heightmap.Biome.Meadows, "PickaxeIron", false, "Coal Flint")]
-        [InlineData(Heightmap.Biome.Swamp, "PickaxeIron", false, "Coal CopperOre TinOre")]
-        [InlineData(Heightmap.Biome.BlackForest, "PickaxeIron", false, "Coal IronScrap")]
+        [InlineData(Heightmap.Biome.BlackForest, "PickaxeIron", false, "Coal CopperOre TinOre")]
+        [InlineData(Heightmap.Biome.Swamp, "PickaxeIron", false, "Coal IronScrap")]
         [InlineData(Heightmap.Biome.Mountain, "PickaxeIron", false, "Coal Obsidian SilverOre")]
         [InlineData(Heightmap.Biome.Mountain, "PickaxeAntler", false, "Coal")]
         [InlineData(Heightmap.Biome.Meadows, "PickaxeIron", true, Everything)]
@@ -113,6 +113,7 @@ namespace Tests
             rock.DamageArea(1, World.HitAt(player));
             player.m_weapon = null;
             rock.DamageArea(2, World.HitAt(player));
+            rock.DamageArea(3, new HitData { m_point = new Vector3(50, 0, 50) });
             Assert.Empty(World.Dropped());
         }
 
@@ -124,6 +125,7 @@ namespace Tests
             new Attack().SpawnOnHitTerrain(player.m_position, new GameObject("digg"));
             Mod.dropFromTerrain.Value = true;
             new Attack().SpawnOnHitTerrain(player.m_position, new GameObject("vfx_hit"));
+            new Attack().SpawnOnHitTerrain(new Vector3(50, 0, 50), new GameObject("digg"));
             Assert.Empty(World.Dropped());
         }
     }
