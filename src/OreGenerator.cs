@@ -113,8 +113,7 @@ namespace RockyOreMod
         internal static bool IsLucky(uint chance)
         {
             // Yields 0 to 99, since the upper bound is exclusive.
-            int rnd = Random.Range(0, 100);
-            return chance > rnd;
+            return chance > Random.Range(0, 100);
         }
     }
 }
